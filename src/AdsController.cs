@@ -172,11 +172,14 @@ public class AdsController : MonoBehaviour
     }
 
     /// <summary>
-    /// Grants the reward for any ShowResult value.
+    /// Grants the reward only for a finished ad.
     /// </summary>
     private void HandleShowResult(ShowResult obj)
     {
-        afterRewarded();
+        if (obj == ShowResult.Finished)
+        {
+            afterRewarded();
+        }
     }
 
     void afterRewarded()
@@ -525,8 +528,9 @@ public class AdsController : MonoBehaviour
     }
 
     /// <summary>
-    /// Unity Ads takes priority over AppLovin. The Unity Ads reward comes through HandleShowResult,
-    /// and the AppLovin reward comes through the REWARDAPPROVEDINFO event.
+    /// Unity Ads takes priority over AppLovin, then AdColony. The Unity Ads reward comes through
+    /// HandleShowResult, the AppLovin reward through the REWARDAPPROVEDINFO event and the AdColony
+    /// reward through Ads_OnRewardGranted.
     /// </summary>
     void showRewarded()
     {
@@ -538,6 +542,10 @@ public class AdsController : MonoBehaviour
         else if (AppLovin.IsIncentInterstitialReady())
         {
             AppLovin.ShowRewardedInterstitial();
+        }
+        else if (adcolonyReady)
+        {
+            AdColony.Ads.ShowAd(adcolonyReward);
         }
     }
 }

@@ -114,10 +114,9 @@ public class GPGSController : SingletonComponent<GPGSController>
                 LeaderboardCollection.Public,   // leaderboard collection
                 LeaderboardTimeSpan.AllTime,    // leaderboard timeSpan
                 (data) => {
-                    // formattedValue is display text; Convert.ToInt32 throws FormatException if it
-                    // holds separators or other formatting, so BestScore stays unchanged.
-                    SingletonComponent<Controller>.Instance.BestScore = Convert.ToInt32(data.PlayerScore.formattedValue);
-                    SingletonComponent<Objects>.Instance.Main_Score.GetComponent<TextMeshProUGUI>().text = "Best Score: " + data.PlayerScore.formattedValue;
+                    // value is the score's number; formattedValue is display text with separators.
+                    SingletonComponent<Controller>.Instance.BestScore = Convert.ToInt32(data.PlayerScore.value);
+                    SingletonComponent<Objects>.Instance.Main_Score.GetComponent<TextMeshProUGUI>().text = "Best Score: " + data.PlayerScore.value;
                 });
         }
     }

@@ -206,6 +206,19 @@ public class PlayerSag : MonoBehaviour {
 		kaldirLeft = false;
 	}
 
+	// OnGround holds while the figure touches an object tagged "ground".
+	void OnCollisionEnter2D(Collision2D col)
+	{
+		if(col.gameObject.tag == "ground")
+			OnGround = true;
+	}
+
+	void OnCollisionExit2D(Collision2D col)
+	{
+		if(col.gameObject.tag == "ground")
+			OnGround = false;
+	}
+
 	public void Reset()
 	{
 		rst = true;
