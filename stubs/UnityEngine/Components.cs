@@ -46,16 +46,14 @@ namespace UnityEngine
 
 		public bool isKinematic { get; set; }
 
-		public float mass { get; set; } = 1f;
-
 		public void AddForce(Vector2 force)
 		{
-			velocity = velocity + force * (Time.deltaTime / mass);
+			velocity = velocity + force * Time.deltaTime;
 		}
 
 		public void AddTorque(float torque)
 		{
-			angularVelocity += torque * Time.deltaTime / mass;
+			angularVelocity += torque * Time.deltaTime;
 		}
 
 		internal void Move()

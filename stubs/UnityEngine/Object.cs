@@ -34,7 +34,7 @@ namespace UnityEngine
 
 		public static implicit operator bool(Object o) => o != null;
 
-		public override bool Equals(object other) => other is Object o ? this == o : other == null && this == null;
+		public override bool Equals(object other) => other is Object o ? this == o : other is null && destroyed;
 
 		public override int GetHashCode() => base.GetHashCode();
 
@@ -214,17 +214,12 @@ namespace UnityEngine
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 	}
 
-	public class Behaviour : Component
-	{
-		public bool enabled { get; set; } = true;
-	}
-
-	public class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Component
 	{
 		internal bool awoken;
 		internal bool started;
 
-		internal bool Live => !destroyed && enabled && gameObject.activeInHierarchy;
+		internal bool Live => !destroyed && gameObject.activeInHierarchy;
 
 		/// <summary>Runs the coroutine to its first yield; the frames go on with the rest.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine)

@@ -34,7 +34,6 @@ namespace UnityEngine
 	{
 		internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 		internal static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
-		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 
@@ -93,7 +92,6 @@ namespace UnityEngine
 
 	public class AsyncOperation : YieldInstruction
 	{
-		public bool isDone { get; internal set; }
 	}
 
 	public static class JsonUtility
@@ -113,7 +111,7 @@ namespace UnityEngine.Networking
 		public string text { get; internal set; }
 	}
 
-	public class UnityWebRequest : IDisposable
+	public class UnityWebRequest
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 
@@ -155,11 +153,7 @@ namespace UnityEngine.Networking
 				result = Result.ConnectionError;
 				error = e.Message;
 			}
-			return new UnityWebRequestAsyncOperation { isDone = true };
-		}
-
-		public void Dispose()
-		{
+			return new UnityWebRequestAsyncOperation();
 		}
 	}
 }
