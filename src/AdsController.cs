@@ -71,6 +71,7 @@ public class AdsController : MonoBehaviour
         }
 
         SingletonComponent<ApiCall>.Instance.GetAdApi();
+        StartCoroutine(AdmobReklamAl());
         print("zaaaaaaaaaaaaaaaa");
         ShowNativeAd = false;
 

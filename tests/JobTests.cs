@@ -47,7 +47,7 @@ public class JobTests : GameTest
 	{
 		string api = Directory.CreateDirectory(Path.Combine(Data, "api")).FullName;
 		File.WriteAllText(Path.Combine(api, "adstatus.json"), "{\"AdStatus\": 1}");
-		File.WriteAllText(Path.Combine(api, "adapi.json"), "{\"US\": false, \"Type\": 7, \"ApiAdmobId\": \"id\", \"DifferentAdmobId\": true}");
+		File.WriteAllText(Path.Combine(api, "adapi.json"), "{\"US\": true, \"Type\": 7, \"ApiAdmobId\": \"server-id\", \"DifferentAdmobId\": true}");
 		File.WriteAllText(Path.Combine(api, "newgame.json"), "{\"Name\": \"Other\"}");
 		string address;
 		using (var server = new GameServer(api))
@@ -56,7 +56,11 @@ public class JobTests : GameTest
 			Start(address);
 		}
 		Assert.Equal(1, Controller.AdStatus);
-		Assert.Equal((false, 7, "id", true, true), (AdsController.US, AdsController.Type, AdsController.ApiAdmobId, AdsController.DifferentAdmobId, AdsController.AdmobApiReady));
+		Assert.Equal((true, 7, "server-id", true, true), (AdsController.US, AdsController.Type, AdsController.ApiAdmobId, AdsController.DifferentAdmobId, AdsController.AdmobApiReady));
+		Host.Frame();
+		AdsController.InsterstitialGoster();
+		Host.Frame();
+		Assert.Contains("AdMob shows interstitial server-id", Output());
 		Assert.Equal("New game: Other", Text(Objects.NewGame));
 		Assert.True(Objects.NewGame.activeInHierarchy);
 
