@@ -46,6 +46,8 @@ public class AdsController : MonoBehaviour
 
     private bool nativeAdReady;
 
+    private IEnumerator interstitialEnumerator;
+
     void Awake()
     {
         // The first instance is kept, and every later copy destroys its own GameObject, so the ad
@@ -359,8 +361,12 @@ public class AdsController : MonoBehaviour
         {
             instance.InterstitialReklamAl();
         }
-        instance.StopCoroutine(instance.InsterstitialCoroutine());
-        instance.StartCoroutine(instance.InsterstitialCoroutine());
+        if (instance.interstitialEnumerator != null)
+        {
+            instance.StopCoroutine(instance.interstitialEnumerator);
+        }
+        instance.interstitialEnumerator = instance.InsterstitialCoroutine();
+        instance.StartCoroutine(instance.interstitialEnumerator);
     }
 
     public static void NativeAdGoster(NativeAdTemplate template)
@@ -525,6 +531,10 @@ public class AdsController : MonoBehaviour
 
     public static void Rewarded()
     {
+        if (instance == null)
+        {
+            return;
+        }
         instance.showRewarded();
     }
 

@@ -58,6 +58,7 @@ public class Controller : SingletonComponent<Controller>
     private IEnumerator WindEnumerator;
     private IEnumerator StartGameEnumerator;
     private IEnumerator AfterScoreEnumerator;
+    private IEnumerator OutEnumerator;
 
     private TextMeshProUGUI BlueScore;
     private TextMeshProUGUI RedScore;
@@ -299,11 +300,15 @@ public class Controller : SingletonComponent<Controller>
         AdsController.ShowNativeAd = false;
         AdsController.NativeAdGizle();
         stopGame = true;
+        readyButton = false;
         if(StartGameEnumerator != null) {
             StopCoroutine(StartGameEnumerator);
         } 
         if(AfterScoreEnumerator != null) {
             StopCoroutine(AfterScoreEnumerator);
+        }
+        if(OutEnumerator != null) {
+            StopCoroutine(OutEnumerator);
         }
         StopWind();
         ClearScreen(); 
@@ -330,7 +335,8 @@ public class Controller : SingletonComponent<Controller>
 
     public void Out()
     {  
-        StartCoroutine(OutEnum(currentGame));    
+        OutEnumerator = OutEnum(currentGame);
+        StartCoroutine(OutEnumerator);    
     }
 
     public void ClearScreen()
@@ -491,7 +497,7 @@ public class Controller : SingletonComponent<Controller>
 
     public void IncreaseRightStars()
     {
-        if (!Options.Endless)
+        if (!Options.Endless || ChallengeMode)
         {
             switch (rightScore)
             {
@@ -534,7 +540,7 @@ public class Controller : SingletonComponent<Controller>
 
     public void IncreaseLeftStars(Game game)
     {
-        if (!Options.Endless)
+        if (!Options.Endless || ChallengeMode)
         {
             if (game == Game.OnePlayer)
             {
@@ -1120,12 +1126,13 @@ public class Controller : SingletonComponent<Controller>
         }
 
         // Right is tested first, so if both sides somehow reached 5 the right side is declared the
-        // winner. In endless mode this branch is skipped and play continues with no upper limit.
-        if (rightScore == 5 && !Options.Endless)
+        // winner. In endless mode, outside challenge mode, this branch is skipped and play
+        // continues with no upper limit.
+        if (rightScore == 5 && (!Options.Endless || ChallengeMode))
         {
             StartCoroutine(AfterWins(Player.right, game));
         }
-        else if (leftScore == 5 && !Options.Endless)
+        else if (leftScore == 5 && (!Options.Endless || ChallengeMode))
         {
             StartCoroutine(AfterWins(Player.left, game));
         }

@@ -115,8 +115,12 @@ public class GPGSController : SingletonComponent<GPGSController>
                 LeaderboardTimeSpan.AllTime,    // leaderboard timeSpan
                 (data) => {
                     // value is the score's number; formattedValue is display text with separators.
-                    SingletonComponent<Controller>.Instance.BestScore = Convert.ToInt32(data.PlayerScore.value);
-                    SingletonComponent<Objects>.Instance.Main_Score.GetComponent<TextMeshProUGUI>().text = "Best Score: " + data.PlayerScore.value;
+                    // A player with no score on the board has no PlayerScore.
+                    if (data.PlayerScore != null)
+                    {
+                        SingletonComponent<Controller>.Instance.BestScore = Convert.ToInt32(data.PlayerScore.value);
+                        SingletonComponent<Objects>.Instance.Main_Score.GetComponent<TextMeshProUGUI>().text = "Best Score: " + data.PlayerScore.value;
+                    }
                 });
         }
     }
@@ -140,9 +144,11 @@ public class GPGSController : SingletonComponent<GPGSController>
                 // on the next sign-in.
                 DataIO.AddStr("table", "true");
                 DataIO.DataSave();
-                // First sign-in on this device seeds the leaderboard with 0; later sign-ins load
-                // the stored best instead.
+                // First sign-in on this device seeds the leaderboard with 0, which the board keeps
+                // only when it holds no better score, then loads the stored best like later
+                // sign-ins do.
                 PushScore(0);
+                GetUserScore();
             }
             // tell UIController to switch image
             SingletonComponent<UIController>.Instance.Login_Status(true);

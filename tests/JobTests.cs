@@ -179,6 +179,10 @@ public class JobTests : GameTest
 		Host.Wait(2);
 		Assert.True(Controller.ReadyGame && Controller.readyButton);
 		Assert.False(Objects.RightStarOne.activeSelf || Objects.BlackStarOne.activeSelf);
+		Ball("OutZone", 2.5f);
+		Controller.StopGame();
+		Host.Wait(3);
+		Assert.False(Controller.readyButton);
 	}
 
 	[Fact]
@@ -251,6 +255,16 @@ public class JobTests : GameTest
 			new[] { Objects.GameEnd_Status, Objects.GameEnd_Score, Objects.GameEnd_BestScore }.Select(Text));
 		Start();
 		Assert.Equal("Best Score: 9", Text(Objects.Main_Score));
+		UI.SetChallengeMode(true);
+		UI.SetEndless(true);
+		Play();
+		Ball("BlackCastle");
+		Assert.True(Objects.RightStarOne.activeSelf);
+		for (int i = 0; i < 4; i++)
+		{
+			Ball("BlackCastle");
+		}
+		Assert.Equal(new[] { "You WON!", "Best Score: 14" }, new[] { Objects.GameEnd_Status, Objects.GameEnd_BestScore }.Select(Text));
 	}
 
 	[Fact]
@@ -324,6 +338,12 @@ public class JobTests : GameTest
 		SingletonComponent<GPGSController>.Instance.Login();
 		Assert.True(Objects.LoginOff.activeSelf && Objects.MainPanel.activeSelf);
 		Assert.False(Objects.LoginOn.activeSelf);
+		File.Delete(Path.Combine(Data, "playerprefs.json"));
+		Start();
+		Assert.Equal("Best Score: 1234", Text(Objects.Main_Score));
+		File.Delete(Path.Combine(Data, "leaderboard.json"));
+		Start();
+		Assert.True(Objects.MainPanel.activeSelf && Objects.LoginOn.activeSelf);
 	}
 
 	[Fact]

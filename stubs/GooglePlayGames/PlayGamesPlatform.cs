@@ -118,11 +118,11 @@ namespace GooglePlayGames
 			callback(true);
 		}
 
-		/// <summary>Answers the player's own best score on the board.</summary>
+		/// <summary>Answers the player's own best score on the board, or no PlayerScore when the player has none.</summary>
 		public void LoadScores(string board, LeaderboardStart start, int rowCount, LeaderboardCollection collection, LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback)
 		{
-			Boards().TryGetValue(board, out long best);
-			callback(new LeaderboardScoreData { PlayerScore = new PlayGamesScore { value = best } });
+			bool found = Boards().TryGetValue(board, out long best);
+			callback(new LeaderboardScoreData { PlayerScore = found ? new PlayGamesScore { value = best } : null });
 		}
 
 		public void ShowLeaderboardUI(string board)
