@@ -69,7 +69,7 @@ public class GPGSController : SingletonComponent<GPGSController>
         if (PlayGamesPlatform.Instance.localUser.authenticated)
         {
             // Show Leaderboard
-            PlayGamesPlatform.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
+            PlayGamesPlatform.Instance.ShowLeaderboardUI(GPGSIds.leaderboard_leaderboard);
         }
         else
         {
@@ -86,7 +86,7 @@ public class GPGSController : SingletonComponent<GPGSController>
         if (PlayGamesPlatform.Instance.localUser.authenticated)
         {
             // Update progress
-            PlayGamesPlatform.Instance.ReportScore(score, "YOUR_LEADERBOARD_ID",
+            PlayGamesPlatform.Instance.ReportScore(score, GPGSIds.leaderboard_leaderboard,
                 (bool success) => {
                     Debug.Log("Leaderboard update success: " + success);
                     // Runs whether or not the report succeeded, so BestScore and the label show
@@ -108,7 +108,7 @@ public class GPGSController : SingletonComponent<GPGSController>
         {
             // Player-centred with one result returns the player's own entry in data.PlayerScore.
             PlayGamesPlatform.Instance.LoadScores(
-           "YOUR_LEADERBOARD_ID", // leaderboard ID
+           GPGSIds.leaderboard_leaderboard, // leaderboard ID
                 LeaderboardStart.PlayerCentered,    // leaderboard start timeSpan
                 1,  // source maxresult
                 LeaderboardCollection.Public,   // leaderboard collection
