@@ -41,8 +41,9 @@ public sealed class GameServer : IDisposable
 				return;
 			}
 			string file = Path.Combine(folder, Path.GetFileName(context.Request.Url.AbsolutePath) + ".json");
-			context.Response.StatusCode = File.Exists(file) ? 200 : 404;
-			if (File.Exists(file))
+			bool found = File.Exists(file);
+			context.Response.StatusCode = found ? 200 : 404;
+			if (found)
 			{
 				context.Response.ContentType = "application/json";
 				byte[] body = File.ReadAllBytes(file);
